@@ -170,17 +170,17 @@ namespace Nutt
 		{
 			OpenFileDialog dlg = Dialog;
 			dlg.Title = "Select a c# class file.";
-			dlg.ShowDialog(this);
 			// FileName keeps the previous choice when the dialog is cancelled, so the box is
-			// overwritten with it.
-			ClassFileName.Text = dlg.FileName;
+			// only set on OK.
+			if (dlg.ShowDialog(this) == DialogResult.OK)
+				ClassFileName.Text = dlg.FileName;
 		}
 		private void BrowseTestFilename_Click(object sender, System.EventArgs e)
 		{
 			OpenFileDialog dlg = Dialog;
 			dlg.Title = "Select a c# nunit test file.";
-			dlg.ShowDialog(this);
-			TestFilename.Text = dlg.FileName;
+			if (dlg.ShowDialog(this) == DialogResult.OK)
+				TestFilename.Text = dlg.FileName;
 		}
 
 		private void NuttButton_Click(object sender, System.EventArgs e)
@@ -190,7 +190,7 @@ namespace Nutt
 			// Execute.
 			action.ClassFilename = ClassFileName.Text;
 			action.TestFilename = TestFilename.Text;
-			action.Info = new Message(Output);
+			action.Info = new NCover.Message(Output);
 			action.progress = progressBar;
 			// Runs on the UI thread, so the form does not repaint or respond until every mutant is
 			// compiled.

@@ -18,7 +18,7 @@ namespace Nutt.Actions
 		
 		public ProgressBar progress;
 		
-		public Message Info = new Message(StubInfo);
+		public NCover.Message Info = new NCover.Message(StubInfo);
 		
 
 		private static CSharpCodeProvider cSharpCompiler;
@@ -81,7 +81,7 @@ namespace Nutt.Actions
 		{
 			compileParameters.GenerateInMemory = true;
 			compileParameters.TreatWarningsAsErrors = true;
-			compileParameters.ReferencedAssemblies.Add(@"C:\tools\eclipse3M6\workspace\ncover\lib\nunit.framework.dll");
+			compileParameters.ReferencedAssemblies.Add(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "nunit.framework.dll"));
 			
 			//Make the compiler do it's magic
 			CompilerResults results = compiler.CompileAssemblyFromSourceBatch(compileParameters, code);

@@ -1,0 +1,4 @@
+namespace NCover
+{
+	public delegate void Message(string x);
+}
