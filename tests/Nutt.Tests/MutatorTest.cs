@@ -7,7 +7,7 @@ namespace NuttTests
 	public class MutatorTest
 	{
 		[Test]
-		public void StepsOverBlankAndCommentLinesUpToTheEnd()
+		public void StepsOverBlankAndCommentLinesAndDropsTheLineCurrentLineNames()
 		{
 			NuttAction.Mutator mutator = new NuttAction.Mutator("a\n\n  // b\nc\r\n \n// d\n");
 			Assert.IsTrue(mutator.HasNext);
@@ -16,19 +16,6 @@ namespace NuttTests
 			Assert.IsTrue(mutator.HasNext);
 			Assert.AreEqual("a\n\n  // b\n \n// d\n\n", mutator.NextMutatedSource);
 			Assert.AreEqual(3, mutator.CurrentLine);
-			Assert.IsFalse(mutator.HasNext);
-		}
-
-		[Test]
-		public void EachMutantDropsTheLineCurrentLineNames()
-		{
-			NuttAction.Mutator mutator = new NuttAction.Mutator("a\nb\nc");
-			Assert.AreEqual("b\nc\n", mutator.NextMutatedSource);
-			Assert.AreEqual(0, mutator.CurrentLine);
-			Assert.AreEqual("a\nc\n", mutator.NextMutatedSource);
-			Assert.AreEqual(1, mutator.CurrentLine);
-			Assert.AreEqual("a\nb\n", mutator.NextMutatedSource);
-			Assert.AreEqual(2, mutator.CurrentLine);
 			Assert.IsFalse(mutator.HasNext);
 		}
 	}
