@@ -215,7 +215,7 @@ namespace Nutt
 					_openDialog =  new OpenFileDialog();
 					// Both browse handlers set their own Title before showing.
 					_openDialog.Title = "Select a c# class file.";
-					_openDialog.DefaultExt = "*.cs";
+					_openDialog.DefaultExt = "cs";
 					_openDialog.DereferenceLinks = true;
 					_openDialog.Multiselect = false;
 					_openDialog.InitialDirectory = System.Environment.CurrentDirectory;

@@ -38,7 +38,7 @@ namespace Nutt.Actions
 		{
 			set
 			{
-				ClassSource = new StreamReader(value).ReadToEnd();
+				ClassSource = File.ReadAllText(value);
 			}
 		}
 		
@@ -46,7 +46,7 @@ namespace Nutt.Actions
 		{
 			set
 			{
-				TestSource = new StreamReader(value).ReadToEnd();
+				TestSource = File.ReadAllText(value);
 			}
 		}
 		//
