@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Nutt.Actions;
-using NCover;
+using Message = NCover.Message;
 
 namespace Nutt
 {
@@ -190,7 +190,7 @@ namespace Nutt
 			// Execute.
 			action.ClassFilename = ClassFileName.Text;
 			action.TestFilename = TestFilename.Text;
-			action.Info = new NCover.Message(Output);
+			action.Info = new Message(Output);
 			action.progress = progressBar;
 			// Runs on the UI thread, so the form does not repaint or respond until every mutant is
 			// compiled.

@@ -7,7 +7,7 @@ using System.CodeDom;
 using System.CodeDom.Compiler;
 using System.Windows.Forms;
 
-using NCover;
+using Message = NCover.Message;
 
 namespace Nutt.Actions
 {
@@ -18,7 +18,7 @@ namespace Nutt.Actions
 		
 		public ProgressBar progress;
 		
-		public NCover.Message Info = new NCover.Message(StubInfo);
+		public Message Info = new Message(StubInfo);
 		
 
 		private static CSharpCodeProvider cSharpCompiler;
